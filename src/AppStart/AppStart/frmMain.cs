@@ -260,6 +260,7 @@ namespace AppStart
             }
             else if (appInfo.FileKind == (int)Reference.FileKind.dir)
             {
+                parent_menu.DoubleClickEnabled = true;
                 // Asignment of Delegate（Anonymous method)
                 parent_menu.DoubleClick += delegate(object sender, EventArgs e)
                 {
