@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
@@ -139,6 +140,37 @@ namespace AppStart.Tests
             StringAssert.EndsWith("deep.txt", subItems[0].Text);
         }
 
+        [DllImport("libc")]
+        static extern uint geteuid();
+        [DllImport("libc")]
+        static extern int seteuid(uint euid);
+
+        [Test]
+        public void J3_UnreadableSubfolderIsListedEmpty()
+        {
+            MakeFile(@"tools/readme.txt", "");
+            string locked = Path.Combine(workDir, @"tools/locked");
+            Directory.CreateDirectory(locked);
+            Process.Start("chmod", "000 '" + locked + "'").WaitForExit();
+            AppInfo appInfo = new AppInfo();
+            //rootは権限を無視するので、読み取りはnobodyとして行う
+            uint user = geteuid();
+            if (user == 0) seteuid(65534);
+            try
+            {
+                frmMain.GetSubfolders(ref appInfo, Path.Combine(workDir, "tools"));
+            }
+            finally
+            {
+                if (user == 0) seteuid(0);
+                Process.Start("chmod", "755 '" + locked + "'").WaitForExit();
+            }
+
+            Assert.AreEqual(2, appInfo.subDirList.Count);
+            StringAssert.EndsWith("locked", ((AppInfo)appInfo.subDirList[1]).Path);
+            Assert.AreEqual(0, ((AppInfo)appInfo.subDirList[1]).subDirList.Count);
+        }
+
         /// <summary>
         /// 実行するとマーカーファイルを書くスクリプトを作る
         /// </summary>
@@ -231,11 +263,16 @@ namespace AppStart.Tests
 
             Assert.IsNull(form.Entry(0));
             Assert.IsTrue(form.Find<Label>("lblExplanation").Visible);
+            //読めなかったファイルは閉じられていて、次のドロップは保存できる
+            form.Drop(MakeFile("b.txt", "b"));
+            StringAssert.EndsWith("b.txt", form.Entry(0).Text);
         }
 
         [Test]
         public void J7_TopMostFollowsBoxAndIsRestored()
         {
+            //壊れた設定ファイルから始めても保存できる
+            File.WriteAllText(DataFolder + "AppStartSettings.dat", "");
             TestForm form = Open();
 
             form.Find<CheckBox>("chkTopDisp").Checked = true;

@@ -36,10 +36,11 @@ namespace AppStart
             //保存ファイル名 
             string seiFilePath = seiFolderPath + "AppStartSettings.dat";
 
+            FileStream fs = null;
             try
             {
                 //シリアライズ化されたオブジェクトのストリーム 
-                FileStream fs = new FileStream(seiFilePath, FileMode.Open, FileAccess.Read);
+                fs = new FileStream(seiFilePath, FileMode.Open, FileAccess.Read);
                 //デシリアライズ処理 
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new SerialBinder();
@@ -54,7 +55,11 @@ namespace AppStart
                 //ストリームを閉じる 
                 fs.Close();
             }
-            catch { }
+            catch
+            {
+                //読み込めなかったときもストリームを閉じる
+                if (fs != null) fs.Close();
+            }
 
         }
         /// <summary>
@@ -183,10 +188,11 @@ namespace AppStart
             //保存ファイル名 
             string seiFilePath = seiFolderPath + "Serial.dat";
 
+            FileStream fs = null;
             try
             {
                 //シリアライズ化されたオブジェクトのストリーム 
-                FileStream fs = new FileStream(seiFilePath, FileMode.Open, FileAccess.Read);
+                fs = new FileStream(seiFilePath, FileMode.Open, FileAccess.Read);
                 //デシリアライズ処理 
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new SerialBinder();
@@ -212,7 +218,11 @@ namespace AppStart
                 //ストリームを閉じる 
                 fs.Close();
             }
-            catch(Exception ex){ }
+            catch(Exception ex)
+            {
+                //読み込めなかったときもストリームを閉じる
+                if (fs != null) fs.Close();
+            }
 
             if (SerialAppInfo.AppInfoList.Count > 0)
             {
@@ -296,7 +306,16 @@ namespace AppStart
             if (Directory.Exists(folderName))
             {
                 //ファイルの取得
-                string[] files = Directory.GetFiles(folderName, "*.*");
+                string[] files;
+                try
+                {
+                    files = Directory.GetFiles(folderName, "*.*");
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    //読み取りできないフォルダは中身を一覧にしない
+                    return;
+                }
                 foreach (string file in files)
                 {
                     //EXEファイル名(拡張子付き)
