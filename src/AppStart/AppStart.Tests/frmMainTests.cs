@@ -22,7 +22,7 @@ namespace AppStart.Tests
             OnDragDrop(new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
         }
 
-        public DragDropEffects Enter(IDataObject data)
+        public DragDropEffects DragEffect(IDataObject data)
         {
             DragEventArgs e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
             OnDragEnter(e);
@@ -95,7 +95,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J1_StartShowsTitleAndDropExplanation()
+        public void StartShowsTitleAndDropExplanation()
         {
             TestForm form = Open();
 
@@ -106,13 +106,13 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J2_DroppedFileBecomesSavedEntry()
+        public void DroppedFileBecomesSavedEntry()
         {
             TestForm form = Open();
             string file = MakeFile("memo.txt", "memo");
 
-            Assert.AreEqual(DragDropEffects.All, form.Enter(new DataObject(DataFormats.FileDrop, new[] { file })));
-            Assert.AreEqual(DragDropEffects.None, form.Enter(new DataObject(DataFormats.Text, "memo")));
+            Assert.AreEqual(DragDropEffects.All, form.DragEffect(new DataObject(DataFormats.FileDrop, new[] { file })));
+            Assert.AreEqual(DragDropEffects.None, form.DragEffect(new DataObject(DataFormats.Text, "memo")));
             form.Drop(file);
 
             StringAssert.EndsWith("memo.txt", form.Entry(0).Text);
@@ -123,7 +123,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J3_DroppedFolderListsItsTreeInDropDown()
+        public void DroppedFolderListsItsTreeInDropDown()
         {
             TestForm form = Open();
             MakeFile(@"tools/readme.txt", "");
@@ -146,7 +146,7 @@ namespace AppStart.Tests
         static extern int seteuid(uint euid);
 
         [Test]
-        public void J3_UnreadableSubfolderIsListedEmpty()
+        public void UnreadableSubfolderIsListedEmpty()
         {
             MakeFile(@"tools/readme.txt", "");
             string locked = Path.Combine(workDir, @"tools/locked");
@@ -189,7 +189,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J4_ClickStartsFileAndDropDownItem()
+        public void ClickStartsFileAndDropDownItem()
         {
             TestForm form = Open();
             string marker1 = Path.Combine(workDir, "marker1");
@@ -207,7 +207,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J5_DeleteRemovesEntrySavesAndRelabels()
+        public void DeleteRemovesEntrySavesAndRelabels()
         {
             TestForm form = Open();
             form.Drop(MakeFile("a.txt", "a"));
@@ -229,7 +229,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J6_RestartRestoresSavedList()
+        public void RestartRestoresSavedList()
         {
             TestForm form = Open();
             form.Drop(MakeFile("a.txt", "a"));
@@ -245,7 +245,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J6_FileWithTypeNotAllowedIsRefused()
+        public void FileWithTypeNotAllowedIsRefused()
         {
             //許可された項目の後ろに許可されていない型を入れたリスト
             object data = Activator.CreateInstance(typeof(frmMain).Assembly.GetType("AppStart.Reference+CAppInfo"));
@@ -269,7 +269,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J7_TopMostFollowsBoxAndIsRestored()
+        public void TopMostFollowsBoxAndIsRestored()
         {
             //壊れた設定ファイルから始めても保存できる
             File.WriteAllText(DataFolder + "AppStartSettings.dat", "");
@@ -285,7 +285,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J8_StartupShortcutWrittenWhenCheckedDeletedWhenNot()
+        public void StartupShortcutWrittenWhenCheckedDeletedWhenNot()
         {
             Open().Close();
 
@@ -303,7 +303,7 @@ namespace AppStart.Tests
         }
 
         [Test]
-        public void J9_ButtonHidesAndShowsSettings()
+        public void ButtonHidesAndShowsSettings()
         {
             TestForm form = Open();
             Button button = form.Find<Button>("btnSettingHide");
