@@ -319,9 +319,8 @@ namespace AppStart
                 foreach (string file in files)
                 {
                     //EXEファイル名(拡張子付き)
-                    string short_file = file;
-                    int exePos = short_file.LastIndexOf(@"\");
-                    string exeName = short_file.Substring(exePos + 1, short_file.Length - exePos - 1);
+                    int exePos = file.LastIndexOf(@"\");
+                    string exeName = file.Substring(exePos + 1, file.Length - exePos - 1);
 
                     AppInfo newAppInfo = new AppInfo();
                     //起動アプリ情報格納
@@ -343,9 +342,8 @@ namespace AppStart
                 foreach (string dir in Directory.GetDirectories(folderName))
                 {
                     //EXEファイル名(拡張子付き)
-                    string short_dir = dir;
-                    int exePos = short_dir.LastIndexOf(@"\");
-                    string exeName = short_dir.Substring(exePos + 1, short_dir.Length - exePos - 1);
+                    int exePos = dir.LastIndexOf(@"\");
+                    string exeName = dir.Substring(exePos + 1, dir.Length - exePos - 1);
 
                     AppInfo newAppInfo = new AppInfo();
                     //起動アプリ情報格納
